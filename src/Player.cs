@@ -371,7 +371,7 @@ namespace Authorized_Personnel_Only
 
             if (currentRotation > MathHelper.ToRadians(360.0f))
             {
-                currentRotation = MathHelper.ToRadians(currentRotation - 360.0f);
+                currentRotation = MathHelper.ToRadians(MathHelper.ToDegrees(currentRotation) - 360.0f);
             }
 
             if (rotationGoal > MathHelper.ToRadians(360.0f))
