@@ -222,7 +222,7 @@ namespace Authorized_Personnel_Only
 
                 if (leftArmImage == game.Content.Load<Texture2D>("Cop\\LeftArmWalkEmpty") && currentFrameLeftArm != 0 && currentFrameLeftArm != 15)
                 {
-                    currentFrameLeftArm += UndoAnimation(currentFrameLeftArm, 10, 34, totalFramesLeftArm);
+                    currentFrameLeftArm += UndoAnimation(currentFrameLeftArm, 14, 34, totalFramesLeftArm);
                 }
                 else
                     if (leftArmImage == game.Content.Load<Texture2D>("Cop\\LeftArmWalkEmpty"))
@@ -376,7 +376,7 @@ namespace Authorized_Personnel_Only
 
             if (rotationGoal > MathHelper.ToRadians(360.0f))
             {
-                rotationGoal = MathHelper.ToRadians(rotationGoal - 360.0f);
+                rotationGoal = MathHelper.ToRadians(MathHelper.ToDegrees(rotationGoal) - 360.0f);
             }
 
             //all changes to positive 360 values in radians

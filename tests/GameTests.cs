@@ -149,6 +149,14 @@ namespace Authorized_Personnel_Only
                 Run(game, 80);
                 Assert.Same(toWalk, player.bodyImage);
                 Assert.Equal(0, player.currentFrameBody);
+
+                // Stopping short of frame 15 brings the left arm back too.
+                controller.heading = 0;
+                Run(game, 28);
+                controller.heading = -1;
+                Run(game, 80);
+                Assert.Same(game.Content.Load<Texture2D>("Cop\\LeftArmToWalkEmpty"), player.leftArmImage);
+                Assert.Equal(0, player.currentFrameLeftArm);
             }
         }
 
