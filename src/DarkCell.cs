@@ -75,8 +75,8 @@ namespace Authorized_Personnel_Only{
                             }
                             else if ((distance > (((-1d) * maxDistance) * 0.6) * 0.7) && (distance <= 0)){
                                 // Outer ring up to the edge of the reach; distance is negative
-                                // here, so this ratio is also negative before the byte cast.
-                                maxTransparency = (byte)(255 * (distance / (maxDistance * 0.6)));
+                                // here, so the ratio is added to 1 and alpha rises to 255 at the edge.
+                                maxTransparency = (byte)(255 * (1 + distance / (maxDistance * 0.6)));
 
                                 if (maxTransparency + (255f - (255f * lightSources[a].Power)) > 255f)
                                     maxTransparency = (byte)255;
@@ -145,13 +145,17 @@ namespace Authorized_Personnel_Only{
 
                                 //If the current dark cell is within the range of the flashlight then make the cell transparent.
                                 if (distanceFromIntersection < distanceFromIntersectionPlusFade - (expansionScaler * ((lightSources[a].Brightness * (100f * 1)) / 6)) && expansionScaler < 1.58f){
-                                    color.A = (byte)(0f + (255f - (255f * lightSources[a].Power)));
+                                    maxTransparency = (byte)(0f + (255f - (255f * lightSources[a].Power)));
+                                    if (maxTransparency < color.A)
+                                        color.A = maxTransparency;
                                 }else
                                 //If the current dark cell is within the range to fade into opaqueness.
                                 if ((distanceFromIntersection > distanceFromIntersectionPlusFade - (expansionScaler * ((lightSources[a].Brightness * (100f * 1)) / 6)) && distanceFromIntersection < distanceFromIntersectionPlusFade) || (distanceFromIntersection < distanceFromIntersectionPlusFade - (expansionScaler * ((lightSources[a].Brightness * (100f * 1)) / 6)) && expansionScaler >= 1.58f)){
                                     
                                     if (expansionScaler < 1.58f || distanceFromIntersection > distanceFromIntersectionPlusFade - ((expansionScaler * (((lightSources[a].Brightness * (100f * 1)) / 6)) / 1.3f))){
-                                        maxTransparency = (byte)(255 * (distanceFromIntersection / (expansionScaler * (((lightSources[a].Brightness * (100f * 1)) / 6)))));
+                                        // The band is the third fade width out from the intersection,
+                                        // so alpha rises from 0 to 255 across it.
+                                        maxTransparency = (byte)(255 * (distanceFromIntersection / (expansionScaler * (((lightSources[a].Brightness * (100f * 1)) / 6))) - 2));
                                         if (maxTransparency > 250 && distanceFromIntersection < distanceFromIntersectionPlusFade - (expansionScaler * ((lightSources[a].Brightness * (100f * 1)) / 6)) / 1.3f)
                                             maxTransparency = 0;
                                         else
