@@ -40,20 +40,20 @@ namespace Authorized_Personnel_Only{
                         if (lightSources[a].LightType == LightSourceType.orb){
                             // Orb reach in pixels is Brightness times 100, e.g. Brightness 2 gives
                             // a 200 pixel radius.
-                            float maxDistance = lightSources[a].Brightness * (100f * 1f);
+                            float maxDistance = lightSources[a].Brightness * 100f;
                             // Negative inside the reach: a cell 50 pixels from an orb with reach
                             // 200 gets -150.
                             float distance = Vector2.Distance(location, lightSources[a].Location) - maxDistance;
                             // Inner core is within 40% of the reach from the orb; cells there drop
                             // to the floor alpha 255 minus 255 times Power, so 0 at full power.
-                            if(distance <= ((-1d) * maxDistance) * 0.6){
+                            if(distance <= -maxDistance * 0.6){
                                 // Power ramps from 0 to 1 after switching on, so the floor alpha
                                 // falls from 255 to 0 and the light fades in.
-                                maxTransparency = (byte)(0f + (255f - (255f * lightSources[a].Power)));
+                                maxTransparency = (byte)(255f - (255f * lightSources[a].Power));
                                 if(maxTransparency < color.A)
                                     color.A = maxTransparency;
                             }
-                            else if ((distance > ((-1d) * maxDistance) * 0.6) && (distance <= (((-1d) * maxDistance) * 0.6) * 0.7)){
+                            else if ((distance > -maxDistance * 0.6) && (distance <= (-maxDistance * 0.6) * 0.7)){
                                 // The ratio is negative here, and the cast to byte of a negative
                                 // value does not clamp, so the result is reset below.
                                 maxTransparency = (byte)((255) * (distance / (maxDistance * 0.5)));
@@ -73,7 +73,7 @@ namespace Authorized_Personnel_Only{
                                 if (maxTransparency < color.A)
                                     color.A = maxTransparency;
                             }
-                            else if ((distance > (((-1d) * maxDistance) * 0.6) * 0.7) && (distance <= 0)){
+                            else if ((distance > (-maxDistance * 0.6) * 0.7) && (distance <= 0)){
                                 // Outer ring up to the edge of the reach; distance is negative
                                 // here, so the ratio is added to 1 and alpha rises to 255 at the edge.
                                 maxTransparency = (byte)(255 * (1 + distance / (maxDistance * 0.6)));
@@ -122,7 +122,7 @@ namespace Authorized_Personnel_Only{
 
                                 //Prevents a crashed caused by a division by zero.
                                 if (delta == 0){
-                                    color.A = (byte)(0f + (255f - (255f * lightSources[a].Power)));
+                                    color.A = (byte)(255f - (255f * lightSources[a].Power));
                                 }
                                 else
                                     //Calculates the intersection using determinants.
@@ -141,22 +141,22 @@ namespace Authorized_Personnel_Only{
                                 float expansionScaler = distanceFromIntersectionToLight / distanceFromSpotLightToMax;
 
                                 //Calculating the radius of the ring in which the transparency of the cells is zero
-                                float distanceFromIntersectionPlusFade = expansionScaler * ((lightSources[a].Brightness * (100f * 1)) / 2);
+                                float distanceFromIntersectionPlusFade = expansionScaler * ((lightSources[a].Brightness * 100f) / 2);
 
                                 //If the current dark cell is within the range of the flashlight then make the cell transparent.
-                                if (distanceFromIntersection < distanceFromIntersectionPlusFade - (expansionScaler * ((lightSources[a].Brightness * (100f * 1)) / 6)) && expansionScaler < 1.58f){
-                                    maxTransparency = (byte)(0f + (255f - (255f * lightSources[a].Power)));
+                                if (distanceFromIntersection < distanceFromIntersectionPlusFade - (expansionScaler * ((lightSources[a].Brightness * 100f) / 6)) && expansionScaler < 1.58f){
+                                    maxTransparency = (byte)(255f - (255f * lightSources[a].Power));
                                     if (maxTransparency < color.A)
                                         color.A = maxTransparency;
                                 }else
                                 //If the current dark cell is within the range to fade into opaqueness.
-                                if ((distanceFromIntersection > distanceFromIntersectionPlusFade - (expansionScaler * ((lightSources[a].Brightness * (100f * 1)) / 6)) && distanceFromIntersection < distanceFromIntersectionPlusFade) || (distanceFromIntersection < distanceFromIntersectionPlusFade - (expansionScaler * ((lightSources[a].Brightness * (100f * 1)) / 6)) && expansionScaler >= 1.58f)){
+                                if ((distanceFromIntersection > distanceFromIntersectionPlusFade - (expansionScaler * ((lightSources[a].Brightness * 100f) / 6)) && distanceFromIntersection < distanceFromIntersectionPlusFade) || (distanceFromIntersection < distanceFromIntersectionPlusFade - (expansionScaler * ((lightSources[a].Brightness * 100f) / 6)) && expansionScaler >= 1.58f)){
                                     
-                                    if (expansionScaler < 1.58f || distanceFromIntersection > distanceFromIntersectionPlusFade - ((expansionScaler * (((lightSources[a].Brightness * (100f * 1)) / 6)) / 1.3f))){
+                                    if (expansionScaler < 1.58f || distanceFromIntersection > distanceFromIntersectionPlusFade - ((expansionScaler * (((lightSources[a].Brightness * 100f) / 6)) / 1.3f))){
                                         // The band is the third fade width out from the intersection,
                                         // so alpha rises from 0 to 255 across it.
-                                        maxTransparency = (byte)(255 * (distanceFromIntersection / (expansionScaler * (((lightSources[a].Brightness * (100f * 1)) / 6))) - 2));
-                                        if (maxTransparency > 250 && distanceFromIntersection < distanceFromIntersectionPlusFade - (expansionScaler * ((lightSources[a].Brightness * (100f * 1)) / 6)) / 1.3f)
+                                        maxTransparency = (byte)(255 * (distanceFromIntersection / (expansionScaler * (((lightSources[a].Brightness * 100f) / 6))) - 2));
+                                        if (maxTransparency > 250 && distanceFromIntersection < distanceFromIntersectionPlusFade - (expansionScaler * ((lightSources[a].Brightness * 100f) / 6)) / 1.3f)
                                             maxTransparency = 0;
                                         else
                                         if (expansionScaler >= 1.58f && maxTransparency < 130)
