@@ -31,8 +31,8 @@ namespace Authorized_Personnel_Only{
             if(lightSources.Count() > 0){
                 // Starts opaque and only ever lowers alpha, so where lights overlap the brightest
                 // contribution wins.
-                byte maxTransparency = (byte)255;
-                color.A = (byte)255;
+                byte maxTransparency = 255;
+                color.A = 255;
                 
                 for(int a = 0; a < lightSources.Count(); a++){
                     //No transparency if the cell is within the threshold of a light orb's range.
@@ -61,12 +61,12 @@ namespace Authorized_Personnel_Only{
                                 // Values above 100 are treated as fully lit before the power floor
                                 // is added.
                                 if (maxTransparency > 100)
-                                    maxTransparency = (byte)0;
+                                    maxTransparency = 0;
 
                                 // Adding the power floor can exceed 255, so it is clamped before
                                 // narrowing to byte.
                                 if (maxTransparency + (255f - (255f * lightSources[a].Power)) > 255f)
-                                    maxTransparency = (byte)255;
+                                    maxTransparency = 255;
                                 else
                                     maxTransparency = (byte)(maxTransparency + (255f - (255f * lightSources[a].Power)));
 
@@ -79,7 +79,7 @@ namespace Authorized_Personnel_Only{
                                 maxTransparency = (byte)(255 * (1 + distance / (maxDistance * 0.6)));
 
                                 if (maxTransparency + (255f - (255f * lightSources[a].Power)) > 255f)
-                                    maxTransparency = (byte)255;
+                                    maxTransparency = 255;
                                 else
                                     maxTransparency = (byte)(maxTransparency + (255f - (255f * lightSources[a].Power)));
 
@@ -164,7 +164,7 @@ namespace Authorized_Personnel_Only{
 
                                         if (maxTransparency < color.A){
                                             if (maxTransparency + (255f - (255f * lightSources[a].Power)) > 255f)
-                                                color.A = (byte)255;
+                                                color.A = 255;
                                             else
                                                 color.A = (byte)(maxTransparency + (255f - (255f * lightSources[a].Power)));
                                         }
@@ -176,7 +176,7 @@ namespace Authorized_Personnel_Only{
                                         maxTransparency = (byte)(255 * ((expansionScaler - 1.58f) / .17));
                                         if (maxTransparency < color.A){
                                             if (maxTransparency + (255f - (255f * lightSources[a].Power)) > 255f)
-                                                color.A = (byte)255;
+                                                color.A = 255;
                                             else
                                                 color.A = (byte)(maxTransparency + (255f - (255f * lightSources[a].Power)));
                                         }
@@ -187,7 +187,7 @@ namespace Authorized_Personnel_Only{
                     }
                 }
             }else
-                color.A = (byte)255;
+                color.A = 255;
         }
     }
 }

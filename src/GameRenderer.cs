@@ -57,7 +57,7 @@ namespace Authorized_Personnel_Only{
             // Frames run left to right then wrap to the next row, e.g. a 1050 wide atlas has 3 per
             // row, so frame 4 is column 1, row 1.
             int frameI = currentFrame % (textureAtlas.Width / frameSize);
-            int frameJ = (int)((float)currentFrame / (textureAtlas.Width / frameSize));
+            int frameJ = currentFrame / (textureAtlas.Width / frameSize);
 
             return new Rectangle(frameSize * frameI, frameSize * frameJ, frameSize, frameSize);
         }
