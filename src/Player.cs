@@ -394,11 +394,11 @@ namespace Authorized_Personnel_Only
                (Math.Abs(MathHelper.ToDegrees(currentRotation) - MathHelper.ToDegrees(rotationGoal)) > 180 && currentRotation > rotationGoal))
             {
                 //rotation1 smoothly plays toward rotation2
-                return currentRotation = currentRotation + smoothChange;
+                return currentRotation + smoothChange;
             }
             else {
                 //rotation1 smoothly plays toward rotation2
-                return currentRotation = currentRotation - smoothChange;
+                return currentRotation - smoothChange;
             }
         }
 
